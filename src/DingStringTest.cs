@@ -179,7 +179,7 @@ public class DingStringTest : MonoBehaviour {
                     }
                     
 
-                    disp.GetComponent<TextMesh>().color = new Color32((byte)green, (byte)(red), (byte)blue, 255);
+                    disp.GetComponent<TextMesh>().color = new Color32((byte)(red), (byte)green, (byte)blue, 255);
                     // Frees the slot so Spawner can pick it again.
                     FindObjectOfType<Spawner>().occupied[occupiedSlot] = false;
                     // The multiplier applies after the popup, so the popup shows the value without
