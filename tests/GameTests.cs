@@ -16,6 +16,11 @@ public class GameTests {
     public GameTests() {
         Application.dataPath = Directory.CreateTempSubdirectory().FullName;
         Scenes.Register();
+        LoadMenu();
+    }
+
+    /// <summary>The load ends one frame; the menu's scripts start in the next.</summary>
+    static void LoadMenu() {
         SceneManager.LoadScene(0);
         Frame(0);
         Frame(0);
@@ -80,9 +85,7 @@ public class GameTests {
         Assert.Same(font, sample.GetComponent<TextMesh>().font);
         Assert.Same(font.material, sample.GetComponent<Renderer>().sharedMaterial);
 
-        SceneManager.LoadScene(0);
-        Frame(0);
-        Frame(0);
+        LoadMenu();
         Frame(0, KeyCode.S);
         Frame(0);
         Assert.Equal(2, Find<Dropdown>().value);
