@@ -24,7 +24,7 @@ public static class Scenes {
     }
 
     /// <summary>Sets a private [SerializeField] field, as Unity's serializer does.</summary>
-    static void Set(object script, string field, object value) {
+    public static void Set(object script, string field, object value) {
         script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script, value);
     }
 

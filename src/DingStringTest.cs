@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// One on-screen word: strips letters as matching keys arrive, then scores and destroys its parent
@@ -141,11 +142,12 @@ public class DingStringTest : MonoBehaviour {
                 source.Stop();
                 source.Play();
 
-                if (t_word.Length == 0) {
+                // Non-letters left after the last letter are never typed, so the word ends here.
+                if (!t_word.Any(char.IsLetter)) {
 
-                    // Score grows with the square of length and falls with elapsed time: 5 letters
-                    // in 2 s give floor(25*1)=25, in 0.5 s give 50.
-                    int val = Mathf.FloorToInt(Mathf.Pow(word.Length, 2) * Mathf.Sqrt(2 / time));
+                    // Score grows with the square of length and falls with elapsed time, at least the
+                    // frame of the last key: 5 letters in 2 s give floor(25*1)=25, in 0.5 s give 50.
+                    int val = Mathf.FloorToInt(Mathf.Pow(word.Length, 2) * Mathf.Sqrt(2 / Mathf.Max(time, Time.deltaTime)));
 
 
                     // allTests still includes this word, so fewer than two others on screen

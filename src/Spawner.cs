@@ -36,7 +36,7 @@ public class Spawner : MonoBehaviour {
         Score.score = 0;
         speed = 1;
         // Split() with no arguments splits on any whitespace and can leave empty entries; the loop
-        // below drops entries without a letter or digit.
+        // below drops entries without a letter, as only letters are typed.
         words = ta.text.Split();
 
 
@@ -48,7 +48,7 @@ public class Spawner : MonoBehaviour {
         for (int i = 0; i < currentWords.Count; i++ ) {
             bool found = false;
             for (int j = 0; j < currentWords[i].Length; j++) {
-                if (char.IsLetterOrDigit(currentWords[i][j])) {
+                if (char.IsLetter(currentWords[i][j])) {
                     found = true;               
                 }
             }

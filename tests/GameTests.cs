@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -141,6 +142,22 @@ public class GameTests {
         Assert.Equal("Score:" + points, Text("Score"));
         Frame(0.25f);
         Assert.Equal("Multiplier: " + (int)((1 + MathF.Pow(points, 0.5555556f) / 70) * 100) / 100f, Text("Multiplier"));
+    }
+
+    [Fact]
+    public void OnlyWordsWithALetterSpawnAndAWordEndsAtItsLastLetter() {
+        Frame(0.1f, KeyCode.Return);
+        var spawner = Find<Spawner>();
+        Scenes.Set(spawner, "ta", new TextAsset("42 cat dog"));
+        Frame(0.1f);
+        Assert.Equal(new[] { "cat", "dog" }, typeof(Spawner).GetField("words", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(spawner));
+        var word = Words().Single();
+        word.word = "o1";
+        Frame(0.1f);
+        Frame(0.1f, Key('o'));
+        Assert.DoesNotContain(word, Words());
+        // One letter typed, within its frame of 0.1 s: floor(2*2*sqrt(2/0.1)).
+        Assert.Equal("Score:17", Text("Score"));
     }
 
     [Fact]
