@@ -186,7 +186,7 @@ public class DingStringTest : MonoBehaviour {
                     FindObjectOfType<Spawner>().occupied[occupiedSlot] = false;
                     // The multiplier applies after the popup, so the popup shows the value without
                     // it.
-                    val = (int)((float)val * Spawner.speed);
+                    val = (int)(val * Spawner.speed);
                     Score.AddScore(val);
 
                     Destroy(ec.gameObject);

@@ -83,7 +83,7 @@ public class Spawner : MonoBehaviour {
         
         // The slot sets the row: slot 0 is at y=-3 and slot 8 at y=3.4; x is an integer from 3 to
         // 7.
-        letter.transform.position = new Vector3(UnityEngine.Random.Range(3, 8), -3 + pos * 0.8f);
+        letter.transform.position = new Vector3(Random.Range(3, 8), -3 + pos * 0.8f);
         letter.GetComponentInChildren<DingStringTest>().occupiedSlot = pos;
 
         occupied[pos] = true;
