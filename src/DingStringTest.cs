@@ -53,15 +53,15 @@ public class DingStringTest : MonoBehaviour {
     }
 
     void RemoveFirstLetter() {
-        List<char> ss = new List<char>();
+        List<char> chars = new List<char>();
         for (int i = 0; i < t_word.Length; i++) {
-            ss.Add(t_word[i]);
+            chars.Add(t_word[i]);
 
         }
-        ss.RemoveAt(0);
+        chars.RemoveAt(0);
         t_word = string.Empty;
-        for (int i = 0; i < ss.Count; i++) {
-            t_word += ss[i];
+        for (int i = 0; i < chars.Count; i++) {
+            t_word += chars[i];
         }
         tm.text = t_word;
     }
@@ -200,8 +200,8 @@ public class DingStringTest : MonoBehaviour {
         if (Input.anyKeyDown && !takenKey&&focus) {
             childFailTimer += 0.3f;
             ec.ScaleUp(-0.15f);
-            GameObject e = Instantiate(fail);
-            e.transform.position = transform.position;
+            GameObject failMark = Instantiate(fail);
+            failMark.transform.position = transform.position;
             time += Time.deltaTime * 10;
             fails++;
         }

@@ -84,9 +84,9 @@ public class SayScore : MonoBehaviour {
 
         // Index 0 is the best after sorting, and the list is never empty because a user was just
         // added.
-        var user2 = mySaveData.users[0];
+        var best = mySaveData.users[0];
 
-        PlayerPrefs.SetString(Score.highscoreKey, user2.name  + "\n" + user2.score + "pts");
+        PlayerPrefs.SetString(Score.highscoreKey, best.name  + "\n" + best.score + "pts");
         GetComponent<TextMesh>().text = finalString;
 
         // Every entry is saved, not only the 16 shown.

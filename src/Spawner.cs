@@ -43,7 +43,7 @@ public class Spawner : MonoBehaviour {
         List<string> currentWords = new List<string>();
         currentWords.AddRange(words);
 
-        List<string> words2 = new List<string>(currentWords);
+        List<string> keptWords = new List<string>(currentWords);
 
         for (int i = 0; i < currentWords.Count; i++ ) {
             bool found = false;
@@ -53,11 +53,11 @@ public class Spawner : MonoBehaviour {
                 }
             }
             if (!found) {
-                words2.Remove(currentWords[i]);
+                keptWords.Remove(currentWords[i]);
             }
         }
 
-        words = words2.ToArray();
+        words = keptWords.ToArray();
 
         for(int i = 0; i < occupied.Length; i++) {
             occupied[i] = false;
